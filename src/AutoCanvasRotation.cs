@@ -1,0 +1,104 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AutoCanvasRotation : MonoBehaviour
+{
+    public GameObject MainCamera;
+    public GameObject CardBoardObject;
+    /// <summary>
+    /// Target heading for the step buttons; steps add to it rather than to the live transform, so
+    /// quick clicks stack.
+    /// </summary>
+    private Vector3 previewRotation;
+    private float currentRotation;
+    private Vector3 resultRotation;
+
+    //recenter時のSE
+    public AudioClip audioClip1;
+    private AudioSource audioSource;
+
+    // Use this for initialization
+    void Start()
+    {
+        previewRotation.y = transform.eulerAngles.y;
+        // Start heading kept for recenterCanvas.
+        resultRotation.y = previewRotation.y;
+    }
+
+    private void rotateCanvas()
+    {
+        previewRotation = new Vector3(MainCamera.transform.eulerAngles.x, MainCamera.transform.eulerAngles.y, MainCamera.transform.eulerAngles.z);
+        currentRotation = previewRotation.y;
+        // Only y is passed, so the canvas follows the camera's heading without tilting.
+        iTween.RotateTo(gameObject, iTween.Hash("y", currentRotation, "islocal", true));
+
+        //SEのための設定としての記述
+        audioSource = gameObject.GetComponent<AudioSource>();
+        audioSource.clip = audioClip1;
+        audioSource.volume = 1.0f;
+        float pitch = Random.Range(0.2f, 3.0f);
+        audioSource.pitch = pitch;
+        audioSource.Play();
+    }
+
+    public void sendRecenter()
+    {
+        // Needs an AudioSource on this object; each play sets the clip and a random pitch from 0.2
+        // to 3.0.
+        audioSource = gameObject.GetComponent<AudioSource>();
+        audioSource.clip = audioClip1;
+        audioSource.volume = 1.0f;
+        float pitch = Random.Range(0.2f, 3.0f);
+        audioSource.pitch = pitch;
+        audioSource.Play();
+        // SendMessage expects a Recenter method on CardBoardObject's components.
+        CardBoardObject.SendMessage("Recenter");
+    }
+
+    public void recenterCanvas()
+    {
+        //スタートポジションに戻してやる。
+        previewRotation.y = resultRotation.y;
+        // Later left and right steps now count from the start angle.
+        iTween.RotateTo(gameObject, iTween.Hash("y", resultRotation.y, "islocal", true));
+        audioSource = gameObject.GetComponent<AudioSource>();
+        audioSource.clip = audioClip1;
+        audioSource.volume = 1.0f;
+        float pitch = Random.Range(0.2f, 3.0f);
+        audioSource.pitch = pitch;
+        audioSource.Play();
+    }
+
+    ////下のUIのボタンをクリックすると、自分の位置が左に50度に動く
+    public void leftRotateCanvas()
+    {
+        iTween.RotateTo(gameObject, iTween.Hash("y", previewRotation.y - 50.0f, "islocal", true));
+        // Example: from 90, two clicks target 40, then -10.
+        previewRotation.y = previewRotation.y - 50.0f;
+        audioSource = gameObject.GetComponent<AudioSource>();
+        audioSource.clip = audioClip1;
+        audioSource.volume = 1.0f;
+        float pitch = Random.Range(0.5f, 2.0f);
+        audioSource.pitch = pitch;
+        audioSource.Play();
+    }
+    ////下のUIのボタンをクリックすると、自分の位置が右に50度に動く
+    public void rightRotateCanvas()
+    {
+        iTween.RotateTo(gameObject, iTween.Hash("y", previewRotation.y + 50.0f, "islocal", true));
+        previewRotation.y = previewRotation.y + 50.0f;
+        audioSource = gameObject.GetComponent<AudioSource>();
+        audioSource.clip = audioClip1;
+        audioSource.volume = 1.0f;
+        float pitch = Random.Range(0.5f, 2.0f);
+        audioSource.pitch = pitch;
+        audioSource.Play();
+    }
+
+
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
