@@ -25,7 +25,16 @@ namespace HWRWeaponSystem{
 		}
 		
 		void chainDamage () {
-			
+			int chained = 0;
+			foreach (string tag in TargetTag) {
+				foreach (GameObject target in GameObject.FindGameObjectsWithTag (tag)) {
+					Vector3 direction = target.transform.position - transform.position;
+					if (chained < NumberChain && direction.magnitude <= Distance && Vector3.Dot (direction.normalized, transform.forward) >= Direction) {
+						Instantiate (ChainObject).transform.position = target.transform.position;
+						chained++;
+					}
+				}
+			}
 		}
 
 		void OnEnable(){

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace HWRWeaponSystem
+{
+	public class DamageBase : MonoBehaviour
+	{
+		public string[] TargetTag = new string[0];
+	}
+}
