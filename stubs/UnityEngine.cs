@@ -338,12 +338,13 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			now += deltaTime;
-			foreach (var behaviour in Running().Where(b => !b.started))
+			var running = GameObject.scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			foreach (var behaviour in running.Where(b => !b.started))
 			{
 				behaviour.started = true;
 				GameObject.Call(behaviour, "Start");
 			}
-			foreach (var behaviour in Running().Where(b => b.started))
+			foreach (var behaviour in running)
 				if (behaviour.enabled && behaviour.gameObject.activeSelf)
 					GameObject.Call(behaviour, "Update");
 			foreach (var due in invokes.Where(i => i.Item1 <= now + 1e-6).ToList())
@@ -351,11 +352,6 @@ namespace UnityEngine
 				invokes.Remove(due);
 				GameObject.Call(due.Item2, due.Item3);
 			}
-		}
-
-		static List<MonoBehaviour> Running()
-		{
-			return GameObject.scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 		}
 	}
 
