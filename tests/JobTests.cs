@@ -122,7 +122,7 @@ public class JobTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Weapon_On_Off"));
 		Tank.AllWeaponON();
 		Time.Run(1.2f);
-		Assert.True(Active("HeadPart") && Active("WeaponSelectCanvas") && WeaponsUp());
+		Assert.True(Active("HeadPart") && Active("WeaponSelectCanvas") && Active("WeaponNameCanvas") && WeaponsUp());
 		Near(raised, At("HeadPart").localPosition);
 		Assert.Equal(0, PlayerPrefs.GetInt("Weapon_On_Off"));
 		Tank.AllWeaponON();

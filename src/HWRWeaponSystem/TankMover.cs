@@ -314,7 +314,7 @@ public class TankMover : MonoBehaviour
 
 	void AnimationEndOff()
 	{
-		scifiCanvas.SetActive(true);
+		weaponNemeCanvas.SetActive(true);
 		weaponSelectCanvas.SetActive(true);
 		PlayerPrefs.SetInt("Weapon_On_Off",0);
 
