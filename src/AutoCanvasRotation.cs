@@ -27,7 +27,7 @@ public class AutoCanvasRotation : MonoBehaviour
 
     private void rotateCanvas()
     {
-        previewRotation = new Vector3(MainCamera.transform.eulerAngles.x, MainCamera.transform.eulerAngles.y, MainCamera.transform.eulerAngles.z);
+        previewRotation = MainCamera.transform.eulerAngles;
         currentRotation = previewRotation.y;
         // Only y is passed, so the canvas follows the camera's heading without tilting.
         iTween.RotateTo(gameObject, iTween.Hash("y", currentRotation, "islocal", true));
@@ -36,8 +36,7 @@ public class AutoCanvasRotation : MonoBehaviour
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
-        float pitch = Random.Range(0.2f, 3.0f);
-        audioSource.pitch = pitch;
+        audioSource.pitch = Random.Range(0.2f, 3.0f);
         audioSource.Play();
     }
 
@@ -48,8 +47,7 @@ public class AutoCanvasRotation : MonoBehaviour
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
-        float pitch = Random.Range(0.2f, 3.0f);
-        audioSource.pitch = pitch;
+        audioSource.pitch = Random.Range(0.2f, 3.0f);
         audioSource.Play();
         // SendMessage expects a Recenter method on CardBoardObject's components.
         CardBoardObject.SendMessage("Recenter");
@@ -64,8 +62,7 @@ public class AutoCanvasRotation : MonoBehaviour
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
-        float pitch = Random.Range(0.2f, 3.0f);
-        audioSource.pitch = pitch;
+        audioSource.pitch = Random.Range(0.2f, 3.0f);
         audioSource.Play();
     }
 
@@ -78,8 +75,7 @@ public class AutoCanvasRotation : MonoBehaviour
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
-        float pitch = Random.Range(0.5f, 2.0f);
-        audioSource.pitch = pitch;
+        audioSource.pitch = Random.Range(0.5f, 2.0f);
         audioSource.Play();
     }
     ////下のUIのボタンをクリックすると、自分の位置が右に50度に動く
@@ -90,8 +86,7 @@ public class AutoCanvasRotation : MonoBehaviour
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
-        float pitch = Random.Range(0.5f, 2.0f);
-        audioSource.pitch = pitch;
+        audioSource.pitch = Random.Range(0.5f, 2.0f);
         audioSource.Play();
     }
 

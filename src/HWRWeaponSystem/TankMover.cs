@@ -61,8 +61,7 @@ public class TankMover : MonoBehaviour
 		audioSource.volume = 1f;
 		// Only this method and restartScene set pitch, so the other clips play at whichever pitch
 		// was set last.
-		var pitch = Random.Range(0.5f, 2f);
-		audioSource.pitch = pitch;
+		audioSource.pitch = Random.Range(0.5f, 2f);
 		audioSource.Play();
 
 	}
@@ -396,12 +395,8 @@ public class TankMover : MonoBehaviour
 
 		// Offset is taken from the current position, so a press mid-tween adds 20 to where the
 		// quad is now. For example, z 10 tweens to 30 in 0.3 s, with x and y reset to 0.
-		Vector3 tmp = cameraQuad.transform.localPosition;
-
-		tmp.z = tmp.z + 20;
-
 		Hashtable ht = new Hashtable();
-		ht.Add("position",new Vector3(0,0,tmp.z));
+		ht.Add("position",new Vector3(0,0,cameraQuad.transform.localPosition.z + 20));
 		ht.Add("islocal",true);
 		ht.Add("time",0.3f);
 		ht.Add("easeType","easeInQuad");
@@ -414,12 +409,8 @@ public class TankMover : MonoBehaviour
 	{
 		audioPlay2();
 
-		Vector3 tmp = cameraQuad.transform.localPosition;
-
-		tmp.z = tmp.z - 20;
-
 		Hashtable ht = new Hashtable();
-		ht.Add("position",new Vector3(0,0,tmp.z));
+		ht.Add("position",new Vector3(0,0,cameraQuad.transform.localPosition.z - 20));
 		ht.Add("islocal",true);
 		ht.Add("time",0.5f);
 		ht.Add("easeType","easeInQuad");
@@ -476,7 +467,7 @@ public class TankMover : MonoBehaviour
 
 		// Replaces any inspector-assigned weapon with the first WeaponController on this object or
 		// its children.
-		weapon = transform.GetComponentInChildren(typeof(WeaponController)).GetComponent<WeaponController>() as WeaponController;
+		weapon = transform.GetComponentInChildren(typeof(WeaponController)).GetComponent<WeaponController>();
 	}
 
 

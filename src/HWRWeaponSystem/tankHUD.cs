@@ -29,7 +29,7 @@ namespace HWRWeaponSystem
 
             currentWeapon = weaponManager.CurrentWeapon;
 
-            btnText.text = string.Empty + weaponManager.WeaponLists[currentWeapon].name;
+            btnText.text = weaponManager.WeaponLists[currentWeapon].name;
         }
     }
 }
