@@ -422,15 +422,15 @@ public class TankMover : MonoBehaviour
 
 	public void Wcolor()
 	{
-		cameraL.backgroundColor = new Color(1f, 1f, 1f, 1f);
-		cameraR.backgroundColor = new Color(1f, 1f, 1f, 1f);
+		cameraL.backgroundColor = Color.white;
+		cameraR.backgroundColor = Color.white;
 	}
 
 
 	public void Bcolor()
 	{
-		cameraL.backgroundColor = new Color(0f, 0f, 0f, 1f);
-		cameraR.backgroundColor = new Color(0f, 0f, 0f, 1f);
+		cameraL.backgroundColor = Color.black;
+		cameraR.backgroundColor = Color.black;
 	}
 
 
