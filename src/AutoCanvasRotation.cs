@@ -9,9 +9,9 @@ public class AutoCanvasRotation : MonoBehaviour
     /// Target heading for the step buttons; steps add to it rather than to the live transform, so
     /// quick clicks stack.
     /// </summary>
-    private Vector3 previewRotation;
+    private Vector3 targetRotation;
     private float currentRotation;
-    private Vector3 resultRotation;
+    private Vector3 startRotation;
 
     //recenter時のSE
     public AudioClip audioClip1;
@@ -20,15 +20,15 @@ public class AutoCanvasRotation : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        previewRotation.y = transform.eulerAngles.y;
+        targetRotation.y = transform.eulerAngles.y;
         // Start heading kept for recenterCanvas.
-        resultRotation.y = previewRotation.y;
+        startRotation.y = targetRotation.y;
     }
 
     private void rotateCanvas()
     {
-        previewRotation = MainCamera.transform.eulerAngles;
-        currentRotation = previewRotation.y;
+        targetRotation = MainCamera.transform.eulerAngles;
+        currentRotation = targetRotation.y;
         // Only y is passed, so the canvas follows the camera's heading without tilting.
         iTween.RotateTo(gameObject, iTween.Hash("y", currentRotation, "islocal", true));
 
@@ -56,9 +56,9 @@ public class AutoCanvasRotation : MonoBehaviour
     public void recenterCanvas()
     {
         //スタートポジションに戻してやる。
-        previewRotation.y = resultRotation.y;
+        targetRotation.y = startRotation.y;
         // Later left and right steps now count from the start angle.
-        iTween.RotateTo(gameObject, iTween.Hash("y", resultRotation.y, "islocal", true));
+        iTween.RotateTo(gameObject, iTween.Hash("y", startRotation.y, "islocal", true));
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
@@ -69,9 +69,9 @@ public class AutoCanvasRotation : MonoBehaviour
     ////下のUIのボタンをクリックすると、自分の位置が左に50度に動く
     public void leftRotateCanvas()
     {
-        iTween.RotateTo(gameObject, iTween.Hash("y", previewRotation.y - 50.0f, "islocal", true));
+        iTween.RotateTo(gameObject, iTween.Hash("y", targetRotation.y - 50.0f, "islocal", true));
         // Example: from 90, two clicks target 40, then -10.
-        previewRotation.y = previewRotation.y - 50.0f;
+        targetRotation.y = targetRotation.y - 50.0f;
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;
@@ -81,8 +81,8 @@ public class AutoCanvasRotation : MonoBehaviour
     ////下のUIのボタンをクリックすると、自分の位置が右に50度に動く
     public void rightRotateCanvas()
     {
-        iTween.RotateTo(gameObject, iTween.Hash("y", previewRotation.y + 50.0f, "islocal", true));
-        previewRotation.y = previewRotation.y + 50.0f;
+        iTween.RotateTo(gameObject, iTween.Hash("y", targetRotation.y + 50.0f, "islocal", true));
+        targetRotation.y = targetRotation.y + 50.0f;
         audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.clip = audioClip1;
         audioSource.volume = 1.0f;

@@ -9,7 +9,7 @@ public class TankMover : MonoBehaviour
 	public float TurnSpeed = 100;
 	public WeaponController weapon;
 
-	private bool maskBoolen = true;
+	private bool maskHidden = true;
 
 	public GameObject cardBoardMain;
 	public GameObject cameraQuad;
@@ -204,16 +204,16 @@ public class TankMover : MonoBehaviour
 	{
 		audioPlay1();
 
-		// maskBoolen true means the mask is hidden, so the first call shows it.
-		if (maskBoolen == false)
+		// The mask starts hidden, so the first call shows it.
+		if (maskHidden == false)
 		{
 			maskObject.SetActive(false);
-			maskBoolen = true;
+			maskHidden = true;
 		}
 		else
 		{
 			maskObject.SetActive(true);
-			maskBoolen = false;
+			maskHidden = false;
 		}
 	}
 			
